@@ -1,0 +1,28 @@
+namespace Veldavel.Data.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class schedule2 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(schedule2));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201511141147079_schedule2"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PublicBlog
+{
+    public static class AuthConfig
+    {
+        public static void RegisterAuth()
+        {
+        }
+    }
+}

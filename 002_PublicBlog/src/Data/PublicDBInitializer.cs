@@ -1,0 +1,46 @@
+using System;
+using System.Web;
+using PublicBlog.Models;
+using System.Data.Entity;
+using System.Web.Helpers;
+
+namespace PublicBlog.Data
+{
+    public class PublicDBInitializer : CreateDatabaseIfNotExists<PublicDBContext>
+    {
+        protected override void Seed(PublicDBContext context)
+        {
+            base.Seed(context);
+
+            var Role = new Role()
+            {
+                IsDeleted = false,
+                CreateDate = DateTime.Now,
+                RoleName = "Admin"
+            };
+            context.Role.Add(Role);
+
+            var userProfile = new UserProfile()
+            {
+                UserName = "siteadmin",
+                Email = "siteadmin@mail.example",
+                Phone = "05550000000",
+                Password = Crypto.SHA1("<admin-password>"),
+                CreateDate = DateTime.Now,
+            };
+            context.UserProfile.Add(userProfile);
+            context.SaveChanges();
+            
+
+            context.UserRole.Add(new UserRole()
+            {
+                CreateDate = DateTime.Now,
+                IsDeleted = false,
+                UserID = userProfile.ID,
+                RoleID = Role.ID
+            });
+            
+            context.SaveChanges();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace PublicBlog.Migrations
+{
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    public sealed partial class _281120152118 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(_281120152118));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201511281918423_281120152118"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
