@@ -8,6 +8,8 @@ using System.Text;
 using System.Web;
 using System.Web.Helpers;
 using System.Web.Mvc;
+using UserLoginModel = Veldavel.Data.Models.UserLoginModel;
+using UserRegisterModel = Veldavel.Data.Models.UserRegisterModel;
 
 namespace PublicBlog.Controllers
 {

@@ -1,0 +1,9 @@
+using Mvc.Mailer;
+
+namespace PublicBlog.Mailers
+{
+    public interface IUserMailer
+    {
+        MvcMailMessage Welcome(string email, string subject, string message);
+    }
+}
