@@ -5,7 +5,7 @@ ROOT=$(cd "$(dirname "$0")" && pwd)
 . "$ROOT/site.env"
 RUN=$ROOT/.run
 WEB=$ROOT/002_PublicBlog/src
-PGBIN=$(dirname "$(readlink -f "$(command -v initdb || echo /usr/lib/postgresql/15/bin/initdb)")")
+PGBIN=$(dirname "$(readlink -f "$(command -v initdb || ls /usr/lib/postgresql/*/bin/initdb | tail -n 1)")")
 SITE=http://127.0.0.1:$SITE_PORT
 
 build() {
@@ -35,7 +35,7 @@ start() {
     "$ROOT/host/nginx.conf" > "$RUN/nginx.conf"
   background nginx nginx -p "$RUN" -c "$RUN/nginx.conf"
   for _ in $(seq 1 120); do
-    curl -s -o /dev/null -m 60 "$SITE/Pages/About" && { echo "PublicBlog: $SITE/"; return 0; }
+    curl -sf -o /dev/null -m 120 "$SITE/Pages/About" && { echo "PublicBlog: $SITE/"; return 0; }
     sleep 1
   done
   echo "the site did not answer; see $RUN/*.log" >&2
@@ -54,11 +54,14 @@ stop() {
 case "${1:-}" in
   start) start ;;
   stop) stop ;;
-  test)
+  test) # on a fresh database and mail folder of its own
+    RUN=$ROOT/.run/test
+    rm -rf "$RUN"
     build && start || { stop; exit 1; }
     SITE_URL=$SITE MAIL_DIR=$RUN/mail/new WEB_ROOT=$WEB PG_PORT=$PG_PORT \
-      dotnet test "$ROOT/tests/PublicBlog.Tests/PublicBlog.Tests.csproj" --no-build -nologo
-    status=$?
+      dotnet test "$ROOT/tests/PublicBlog.Tests/PublicBlog.Tests.csproj" --no-build -nologo | tee "$RUN/test.log"
+    status=${PIPESTATUS[0]}
+    sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\).*/\2 passed, \1 failed/p' "$RUN/test.log"
     stop
     exit $status ;;
   *) echo "usage: bash site.sh start|stop|test" >&2; exit 2 ;;
