@@ -29,6 +29,7 @@ namespace PublicBlog.Attributes
                 }
                 filterContext.Result = new JsonResult
                 {
+                    JsonRequestBehavior = JsonRequestBehavior.AllowGet,
                     Data = new
                     {
                         message = unAuth

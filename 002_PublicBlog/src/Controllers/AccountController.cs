@@ -100,8 +100,12 @@ namespace PublicBlog.Controllers
             return View();
         }
 
+        /// <summary>
+        /// A password may hold any character, '<' too (the seeded one does): not request-validated.
+        /// </summary>
         [HttpPost]
         [ValidateAntiForgeryToken]
+        [ValidateInput(false)]
         public ActionResult Login(UserLoginModel Model, string returnUrl)
         {
             if (ModelState.IsValid)
