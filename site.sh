@@ -20,14 +20,16 @@ background() { # name command...: starts a command, records its process id
 }
 
 start() {
+  # PostgreSQL's folder, where the postgres user can reach it wherever the checkout lies
+  PG=/tmp/publicblog-pg-$(echo "$RUN" | md5sum | cut -c1-8)
   [ -f "$WEB/bin/PublicBlog.dll" ] || build || return 1
-  mkdir -p "$RUN/tmp" "$RUN/pg" "$WEB/App_Data"
-  chown "$PG_USER" "$RUN/pg"
-  if [ ! -d "$RUN/pg/data" ]; then
-    runuser -u "$PG_USER" -- "$PGBIN/initdb" -D "$RUN/pg/data" -A trust -U "$PG_USER" > "$RUN/initdb.log" || return 1
+  mkdir -p "$RUN/tmp" "$PG" "$WEB/App_Data"
+  chown "$PG_USER" "$PG"
+  if [ ! -d "$PG/data" ]; then
+    runuser -u "$PG_USER" -- "$PGBIN/initdb" -D "$PG/data" -A trust -U "$PG_USER" > "$RUN/initdb.log" || return 1
   fi
-  runuser -u "$PG_USER" -- "$PGBIN/pg_ctl" -D "$RUN/pg/data" -l "$RUN/pg/postgres.log" -w \
-    -o "-p $PG_PORT -k $RUN/pg -c listen_addresses=127.0.0.1" start > /dev/null || return 1
+  runuser -u "$PG_USER" -- "$PGBIN/pg_ctl" -D "$PG/data" -l "$PG/postgres.log" -w \
+    -o "-p $PG_PORT -k $PG -c listen_addresses=127.0.0.1" start > /dev/null || return 1
   background smtp /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$SMTP_PORT" -c aiosmtpd.handlers.Mailbox "$RUN/mail"
   background translator /usr/bin/python3 "$ROOT/stubs/translator/server.py" "$TRANSLATOR_PORT"
   background fastcgi fastcgi-mono-server4 "/applications=/:$WEB" "/socket=tcp:127.0.0.1:$FCGI_PORT"
@@ -43,11 +45,12 @@ start() {
 }
 
 stop() {
+  PG=/tmp/publicblog-pg-$(echo "$RUN" | md5sum | cut -c1-8)
   for name in nginx fastcgi translator smtp; do
     [ -f "$RUN/$name.pid" ] && kill "$(cat "$RUN/$name.pid")" 2> /dev/null
     rm -f "$RUN/$name.pid"
   done
-  [ -f "$RUN/pg/data/postmaster.pid" ] && runuser -u "$PG_USER" -- "$PGBIN/pg_ctl" -D "$RUN/pg/data" -w stop > /dev/null
+  [ -f "$PG/data/postmaster.pid" ] && runuser -u "$PG_USER" -- "$PGBIN/pg_ctl" -D "$PG/data" -w stop > /dev/null
   return 0
 }
 
@@ -56,7 +59,8 @@ case "${1:-}" in
   stop) stop ;;
   test) # on a fresh database and mail folder of its own
     RUN=$ROOT/.run/test
-    rm -rf "$RUN"
+    stop
+    rm -rf "$RUN" "$PG"
     build && start || { stop; exit 1; }
     SITE_URL=$SITE MAIL_DIR=$RUN/mail/new WEB_ROOT=$WEB PG_PORT=$PG_PORT \
       dotnet test "$ROOT/tests/PublicBlog.Tests/PublicBlog.Tests.csproj" --no-build -nologo | tee "$RUN/test.log"
