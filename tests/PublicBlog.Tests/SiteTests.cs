@@ -62,11 +62,16 @@ namespace PublicBlog.Tests
         {
             using (var site = new Site())
             {
+                site.SignIn("siteadmin", Site.AdminPassword);
                 Assert.Equal(HttpStatusCode.OK, site.Get("/Library/Index").StatusCode);
                 Assert.Equal(17L, Db.Count("select count(*) from information_schema.tables where table_schema = 'dbo' and table_name <> '__MigrationHistory'"));
                 File.SetLastWriteTimeUtc(Path.Combine(Site.WebRoot, "Web.config"), DateTime.UtcNow);
-                Thread.Sleep(3000);
-                Assert.Equal(HttpStatusCode.OK, site.Get("/Library/Index").StatusCode);
+                // the application restarts: its in-process session, and so the sign-in, is gone
+                for (var i = 0; i < 60 && site.Text("/Pages/About").Contains("logoffForm"); i++)
+                    Thread.Sleep(500);
+                var library = site.Get("/Library/Index");
+                Assert.Equal(HttpStatusCode.OK, library.StatusCode);
+                Assert.DoesNotContain("logoffForm", Site.Read(library));
                 Assert.Equal(1L, Db.Count("select count(*) from dbo.\"UserProfile\" where \"UserName\" = 'siteadmin'"));
                 Assert.Equal(1L, Db.Count("select count(*) from dbo.\"Role\" where \"RoleName\" = 'Admin'"));
                 Assert.Equal(1L, Db.Count("select count(*) from dbo.\"UserRole\" r join dbo.\"UserProfile\" u on u.\"ID\" = r.\"UserID\" where u.\"UserName\" = 'siteadmin'"));
