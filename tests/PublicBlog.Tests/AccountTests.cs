@@ -38,8 +38,13 @@ namespace PublicBlog.Tests
                 Assert.Contains("Account/Confirm?id=", mail);
                 Assert.Contains("Account/MailBlackList?id=", mail);
                 Assert.Contains(userName, site.Text("/Home/Index?fresh=" + userName));
-                var sha1 = string.Concat(SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes("secret1")).Select(b => b.ToString("X2")));
-                Assert.Equal(1L, Db.Count("select count(*) from dbo.\"UserProfile\" where \"UserName\" = @p0 and \"Password\" = @p1 and not \"IsEmailApproved\"", userName, sha1));
+                // a salted hash: neither the password's SHA1 nor another profile's hash of the same password
+                var stored = (string)Db.Scalar("select \"Password\" from dbo.\"UserProfile\" where \"UserName\" = @p0 and not \"IsEmailApproved\"", userName);
+                Assert.NotEqual(Sha1("secret1"), stored);
+                string other;
+                using (var second = new Site())
+                    Register(second, out other);
+                Assert.NotEqual(stored, Db.Scalar("select \"Password\" from dbo.\"UserProfile\" where \"UserName\" = @p0", other));
 
                 var taken = Site.Read(site.Post("/Account/Register", new { UserName = userName, Phone = "(555) 123-4567", Email = "other@mail.example", Password = "secret1", ConfirmPassword = "secret1" }, "/Account/Register"));
                 Assert.Contains("Kullanıcı adı daha önce alınmış", taken);
@@ -47,6 +52,11 @@ namespace PublicBlog.Tests
                 Assert.Contains("Email daha önce kullanılmış", takenMail);
                 Assert.Equal(0L, Db.Count("select count(*) from dbo.\"UserProfile\" where \"UserName\" = @p0", "x" + userName));
             }
+        }
+
+        private static string Sha1(string text)
+        {
+            return string.Concat(SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("X2")));
         }
 
         [Fact]
@@ -88,6 +98,16 @@ namespace PublicBlog.Tests
                 Assert.DoesNotContain("logoffForm", after);
                 Assert.Contains("/Account/Login", after);
             }
+
+            // a registered user signs in with the salted hash, and still does with a SHA1 hash stored before it
+            string userName;
+            using (var site = new Site())
+                Register(site, out userName);
+            using (var site = new Site())
+                Assert.Contains("logoffForm", Site.Read(site.SignIn(userName, "secret1")));
+            Db.Scalar("update dbo.\"UserProfile\" set \"Password\" = @p1 where \"UserName\" = @p0", userName, Sha1("secret1"));
+            using (var site = new Site())
+                Assert.Contains("logoffForm", Site.Read(site.SignIn(userName, "secret1")));
         }
 
         [Fact]
@@ -113,7 +133,7 @@ namespace PublicBlog.Tests
             {
                 var response = anonymous.Get("/Category/CategoryIndex");
                 Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
-                Assert.Equal("/Account/Login?returnUrl=/Category/CategoryIndex", response.Headers.Location.OriginalString);
+                Assert.Equal("/Account/Login?returnUrl=%2fCategory%2fCategoryIndex", response.Headers.Location.OriginalString);
             }
             using (var user = new Site())
             {
@@ -124,6 +144,12 @@ namespace PublicBlog.Tests
                 user.Get(Mail.Link(mail, "Account/Confirm"));
                 Assert.Contains("Bu sayfayı görüntülemek için yetkiniz bulunmamaktadır.", user.Text("/Category/CategoryIndex"));
                 Assert.Contains("Yetkiniz Bulunmamaktadır", Site.Read(user.Get("/Category/CategoryIndex", ajax: true)).Replace("\\u0131", "ı"));
+
+                // a role whose name is only part of an allowed one ("Upload" of "Admin,Uploader") opens nothing
+                Db.Scalar("insert into dbo.\"Role\" (\"RoleName\", \"CreateDate\", \"IsDeleted\") values ('Upload', now(), false)");
+                Db.Scalar("insert into dbo.\"UserRole\" (\"UserID\", \"RoleID\", \"CreateDate\", \"IsDeleted\") select u.\"ID\", r.\"ID\", now(), false from dbo.\"UserProfile\" u, dbo.\"Role\" r where u.\"UserName\" = @p0 and r.\"RoleName\" = 'Upload'", userName);
+                user.SignIn(userName, "secret1");
+                Assert.Contains("Bu sayfayı görüntülemek için yetkiniz bulunmamaktadır.", user.Text("/Files/AddFile"));
             }
             using (var admin = Site.Admin())
             {

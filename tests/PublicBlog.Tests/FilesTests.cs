@@ -63,7 +63,7 @@ namespace PublicBlog.Tests
                 var file = AddFile(admin, name, "notlar.pdf", "application/pdf", Pdf);
                 Assert.Contains(name, anonymous.Text("/Library/Index"));
                 Assert.Contains(name, anonymous.Text("/Files/DownloadFile?fileID=" + file.Item1));
-                Assert.Equal("/Account/Login?returnUrl=/Files/GetFile?fileID=" + file.Item1, anonymous.Get("/Files/GetFile?fileID=" + file.Item1).Headers.Location.OriginalString);
+                Assert.Equal("/Account/Login?returnUrl=%2fFiles%2fGetFile%3ffileID%3d" + file.Item1, anonymous.Get("/Files/GetFile?fileID=" + file.Item1).Headers.Location.OriginalString);
 
                 var sent = admin.Get("/Files/GetFile?fileID=" + file.Item1);
                 Assert.Equal(Pdf, sent.Content.ReadAsByteArrayAsync().Result);

@@ -80,6 +80,15 @@ namespace PublicBlog.Tests
                 Assert.Contains("ResultError", Site.Read(admin.Post("/Music/DeletePlayList", new { playListID = "bir" }, ajax: true)));
                 Assert.Contains("Beklenmedik bir hata", Site.Read(admin.Post("/Music/DeletePlayList", new { playListID = 999999 }, ajax: true)));
             }
+            using (var user = new Site())
+            {
+                // any confirmed user, not only an admin, creates the playlists that Index lists for them
+                string userName;
+                user.Get(Mail.Link(AccountTests.Register(user, out userName), "Account/Confirm"));
+                var name = Site.Unique("Benim ");
+                Assert.Contains(name + " adında playlist oluşturuldu", Site.Read(user.Post("/Music/Create", new { ListName = name, IsPrivate = true }, ajax: true)));
+                Assert.Contains(name, user.Text("/Music/Index"));
+            }
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace PublicBlog.Tests
         [Fact]
         public void CreateProjectSplitsTheTextIntoSentences()
         {
-            using (var site = new Site())
+            using (var site = Site.Admin())
             {
                 var name = Site.Unique("Proje ");
                 Assert.Contains("Proje oluşturuldu.", Site.Read(site.Post("/Translate/CreateProject", new { ProjectName = name, Text })));
@@ -25,13 +25,24 @@ namespace PublicBlog.Tests
                 var list = site.Text("/Translate/ListPoint/" + id);
                 Assert.Contains("Xyzzy qwerty", list);
                 Assert.Contains("Good morning my friend", list);
+
+                // a closing period ends the last sentence and starts no other
+                var closed = Site.Unique("Proje ");
+                site.Post("/Translate/CreateProject", new { ProjectName = closed, Text = Text + "." });
+                Assert.Equal(3L, Db.Count("select count(*) from dbo.\"TextDetail\" d join dbo.\"Text\" t on t.\"ID\" = d.\"TextID\" where t.\"ProjectName\" = @p0 and t.\"PointCount\" = 3", closed));
+            }
+            using (var anonymous = new Site())
+            {
+                var refused = Site.Unique("Proje ");
+                Assert.Equal("/Account/Login", anonymous.Post("/Translate/CreateProject", new { ProjectName = refused, Text }).RequestMessage.RequestUri.AbsolutePath);
+                Assert.Equal(0L, Db.Count("select count(*) from dbo.\"Text\" where \"ProjectName\" = @p0", refused));
             }
         }
 
         [Fact]
         public void CeviriYapShowsTranslationsAndSavesTheAnswer()
         {
-            using (var site = new Site())
+            using (var site = Site.Admin())
             {
                 var name = Site.Unique("Proje ");
                 site.Post("/Translate/CreateProject", new { ProjectName = name, Text });
@@ -45,6 +56,8 @@ namespace PublicBlog.Tests
                 Assert.Contains("Google çeviri yapamadı.", unknown);
 
                 var id = detail("Hello world");
+                using (var anonymous = new Site())
+                    Assert.Equal("/Account/Login", anonymous.Post("/Translate/CeviriYap/" + id, new { ID = id, TextID = 0, Cumle = "Hello", TranslatedText = "Merhaba" }).RequestMessage.RequestUri.AbsolutePath);
                 var saved = Site.Read(site.Post("/Translate/CeviriYap/" + id, new { ID = id, TextID = 0, Cumle = "Hello big world", TranslatedText = "Merhaba dünya" }));
                 Assert.Contains("çeviri Kayıt Edildi", saved);
                 Assert.Equal(3, Convert.ToInt32(Db.Scalar("select \"WordCount\" from dbo.\"TextDetail\" where \"ID\" = @p0 and \"TranslatedText\" = 'Merhaba dünya' and \"Cumle\" = 'Hello big world'", id)));

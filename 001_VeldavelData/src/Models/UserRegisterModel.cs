@@ -18,7 +18,7 @@ namespace Veldavel.Data.Models
         public string Phone { get; set; }
 
 
-        [RegularExpression(@"^([a-zA-Z0-9_\.\-])+\@(([a-zA-Z0-9\-])+\.)+([a-zA-Z0-9]{2,4})+$", ErrorMessage = "Geçerli bir email girin")]
+        [RegularExpression(@"^([a-zA-Z0-9_\.\-])+\@(([a-zA-Z0-9\-])+\.)+([a-zA-Z0-9]{2,})$", ErrorMessage = "Geçerli bir email girin")]
         [Display(Name = "Email Adresiniz")]
         [Required(ErrorMessage = "Lütfen email adresinizi giriniz.")]
         [DataType(DataType.Text, ErrorMessage="Email Giriniz")]

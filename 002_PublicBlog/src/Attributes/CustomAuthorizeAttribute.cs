@@ -52,7 +52,7 @@ namespace PublicBlog.Attributes
                     if (filterContext.HttpContext.Request.Url != null)
                     {
                         var path = filterContext.HttpContext.Request.Url.PathAndQuery;
-                        filterContext.Result = new RedirectResult("/Account/Login?returnUrl=" + path);
+                        filterContext.Result = new RedirectResult("/Account/Login?returnUrl=" + HttpUtility.UrlEncode(path));
                     }
                    
                 }
@@ -87,20 +87,20 @@ namespace PublicBlog.Attributes
             //Sadece Users doldurulmuş ise
             if (!String.IsNullOrEmpty(Users) && String.IsNullOrEmpty(Roles))
             {
-                return Users.Contains(user.UserName);
+                return Users.Split(',').Select(p => p.Trim()).Contains(user.UserName);
             }
 
             //Sadece Roles lardan hangisi varsa girebilsin, Role string array olduğu için "Contains" kullanılamıyor!
             //System.Linq.Enumerable.Any(userRoleActions) > Yanıt boolean türünde olacağından dolayı > if yerine doğrudan return edebiliyoruz
             if (!String.IsNullOrEmpty(Roles) && String.IsNullOrEmpty(Users))
             {
-                return user.UserRole.Any(role => Roles.Contains(role.Role.RoleName));
+                return user.UserRole.Any(role => Roles.Split(',').Select(p => p.Trim()).Contains(role.Role.RoleName));
             }
 
             //Hem Users hemde Roles doldurulmuş ise yanı birbirleri içerisinden ayrıcalıklı bir rolleri varsa işlem yapabilsinlerdi
             if (!String.IsNullOrEmpty(Users) && !String.IsNullOrEmpty(Roles))
             {
-                return user.UserRole.Any(role => Roles.Contains(role.Role.RoleName)) && Users.Contains(user.UserName);
+                return user.UserRole.Any(role => Roles.Split(',').Select(p => p.Trim()).Contains(role.Role.RoleName)) && Users.Split(',').Select(p => p.Trim()).Contains(user.UserName);
             }
 
             #endregion

@@ -66,7 +66,7 @@ namespace PublicBlog.Controllers
                         {
                             Email = Model.Email,
                             IsDeleted = false,
-                            Password = Crypto.SHA1(Model.Password),
+                            Password = Crypto.HashPassword(Model.Password),
                             Phone = Model.Phone,
                             UserName = Model.UserName,
                             CreateDate = DateTime.Now,
@@ -113,8 +113,10 @@ namespace PublicBlog.Controllers
                 var dbContext = new PublicDBContext();
 
                 var sha1Password = Crypto.SHA1(Model.Password);
-                var isUser = dbContext.UserProfile.FirstOrDefault(p => p.UserName == Model.UserName && p.Password == sha1Password && p.IsDeleted == false);
-                if (isUser != null)
+                var isUser = dbContext.UserProfile.Include("UserRole.Role").FirstOrDefault(p => p.UserName == Model.UserName && p.IsDeleted == false);
+                dbContext.Dispose();
+                // Salted hashes; a profile stored before them still holds its SHA1 hash
+                if (isUser != null && (Crypto.VerifyHashedPassword(isUser.Password, Model.Password) || isUser.Password == sha1Password))
                 {
                     Helpers.StateManagement.StateManager.UserProfile = isUser;
                     if (returnUrl != null)
@@ -150,7 +152,7 @@ namespace PublicBlog.Controllers
 
                 var dbContext = new PublicDBContext();
                
-                var userProfile = dbContext.UserProfile.FirstOrDefault(p => p.Email == email);
+                var userProfile = dbContext.UserProfile.Include("UserRole.Role").FirstOrDefault(p => p.Email == email);
 
                 if (userProfile != null)
                 {
@@ -166,6 +168,7 @@ namespace PublicBlog.Controllers
                     }
                     
                 }
+                dbContext.Dispose();
             }
 
             return View();
@@ -212,6 +215,7 @@ namespace PublicBlog.Controllers
                 }
                 catch
                 {
+                    ViewBag.IsSuccess = false;
                 }
             }
 

@@ -21,6 +21,7 @@ namespace PublicBlog.Controllers
             PublicDBContext db = new PublicDBContext();
             // Only the signed-in user's playlists are shown, and soft-deleted ones are hidden.
             var playLists = db.MusicPlayLists.Where(p => p.UserID == StateManager.UserProfile.ID && p.IsDeleted == false).ToList();
+            db.Dispose();
             return View(playLists);
         }
 
@@ -34,7 +35,7 @@ namespace PublicBlog.Controllers
         }
 
         [HttpPost()]
-        [CustomAuthorize(Roles="Admin")]
+        [CustomAuthorize()]
         public ActionResult Create(MusicPlayLists playList)
         {
             try

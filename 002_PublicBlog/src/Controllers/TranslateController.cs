@@ -71,6 +71,7 @@ namespace PublicBlog.Controllers
             return View(model);
         }
         [HttpPost]
+        [Attributes.CustomAuthorize]
         public ActionResult CeviriYap(TextDetailUpdateModel detail)
         {
             try
@@ -124,6 +125,7 @@ namespace PublicBlog.Controllers
         }
 
         [HttpPost]
+        [Attributes.CustomAuthorize]
         public ActionResult CreateProject(CreateTextModel model)
         {
 
@@ -131,7 +133,8 @@ namespace PublicBlog.Controllers
             {
                 using (var db = new PublicDBContext())
                 {
-                    var cumleler = model.Text.Split('.');
+                    // A text ending with a period leaves an empty piece behind it, which is no sentence
+                    var cumleler = model.Text.Split('.').Where(p => !String.IsNullOrWhiteSpace(p)).ToArray();
 
                     int words = model.Text.Split(' ').Count();
 

@@ -25,7 +25,7 @@ namespace PublicBlog.Data
                 UserName = "siteadmin",
                 Email = "siteadmin@mail.example",
                 Phone = "05550000000",
-                Password = Crypto.SHA1("<admin-password>"),
+                Password = Crypto.HashPassword("<admin-password>"),
                 CreateDate = DateTime.Now,
             };
             context.UserProfile.Add(userProfile);
