@@ -16,7 +16,9 @@ namespace PublicBlog
             config.Routes.MapHttpRoute(
                 name: "ControllerAndAction",
                 routeTemplate: "api/{controller}/{action}/{id}",
-                defaults: new { action = RouteParameter.Optional, id = RouteParameter.Optional }
+                defaults: new { action = RouteParameter.Optional, id = RouteParameter.Optional },
+                // An action is a name: a segment of digits alone is an id, for DefaultApi
+                constraints: new { action = @"[A-Za-z_]\w*" }
             );
 
             config.Routes.MapHttpRoute(

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace PublicBlog.Tests
@@ -50,6 +51,16 @@ namespace PublicBlog.Tests
                 Assert.Equal(4, ((TimeSpan)Db.Scalar("select \"Duration\" from dbo.\"Files\" where \"ID\" = @p0", mp4.Item1)).TotalSeconds, 0);
                 Assert.Equal("false", admin.Text("/Database/IsFileNameAvailable?FileName=" + Uri.EscapeDataString(name)));
                 Assert.Equal("true", admin.Text("/Database/IsFileNameAvailable?FileName=" + Site.Unique("free")));
+
+                // a second file under a name already given, the same day, replaces nothing
+                var again = Site.Unique("Aynı ");
+                var first = AddFile(admin, again, "bir.pdf", "application/pdf", Pdf);
+                var other = Encoding.ASCII.GetBytes("%PDF-1.4\n%iki\n%%EOF\n");
+                Assert.Contains("Dosya başarıyla kayıt edildi.", Site.Read(admin.Upload("/Files/AddFile", new { FileName = again, Check = true }, "File", "iki.pdf", "application/pdf", other)));
+                var second = (string)Db.Scalar("select \"Path\" from dbo.\"Files\" where \"Name\" = @p0 and \"ID\" <> @p1", again, first.Item1);
+                Assert.NotEqual(first.Item2, second);
+                Assert.Equal(Pdf, File.ReadAllBytes(Path.Combine(Site.WebRoot, "Uploads", first.Item2)));
+                Assert.Equal(other, File.ReadAllBytes(Path.Combine(Site.WebRoot, "Uploads", second)));
             }
         }
 
@@ -89,10 +100,15 @@ namespace PublicBlog.Tests
                 var videos = admin.Text("/api/FileApi/GetVideoList");
                 Assert.Contains("\"video\":\"/Uploads/" + mp4.Item2 + "\"", videos);
 
-                var fileName = Site.Unique("editor") + ".png";
-                var answer = Site.Read(admin.Upload("/api/FileApi/PostFile?CKEditor=icerik&type=7&postGuid=x", new { }, "Upload", fileName, "image/png", Png));
-                Assert.Contains("window.parent.CKEDITOR.tools.callFunction('7', '" + Site.Url + "/Uploads/" + fileName + "'", answer);
+                // an image only, from a signed-in user, under a new name of the site's
+                const string editor = "/api/FileApi/PostFile?CKEditor=icerik&type=7&postGuid=x";
+                var answer = Site.Read(admin.Upload(editor, new { }, "Upload", "editor.png", "image/png", Png));
+                var fileName = Regex.Match(answer, "callFunction\\('7', '" + Regex.Escape(Site.Url) + "/Uploads/([0-9a-f]{32}\\.png)'").Groups[1].Value;
                 Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.WebRoot, "Uploads", fileName)));
+                Assert.Equal(HttpStatusCode.BadRequest, admin.Upload(editor, new { }, "Upload", "notes.txt", "text/plain", Pdf).StatusCode);
+                using (var anonymous = new Site())
+                    Assert.Equal(HttpStatusCode.Unauthorized, anonymous.Upload(editor, new { }, "Upload", "resim.png", "image/png", Png).StatusCode);
+                Assert.False(File.Exists(Path.Combine(Site.WebRoot, "Uploads", "notes.txt")) || File.Exists(Path.Combine(Site.WebRoot, "Uploads", "resim.png")));
             }
         }
 
@@ -105,7 +121,10 @@ namespace PublicBlog.Tests
                 Assert.Equal("işlem tamamdır", Site.Read(admin.Upload("/UserAction/FileUpload", new { }, "File", fileName, "image/png", Png)));
                 Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.WebRoot, "uploads", fileName)));
                 Assert.Equal("Please choose either a GIF, JPG or PNG image.", Site.Read(admin.Upload("/UserAction/FileUpload", new { }, "File", "not.txt", "text/plain", Pdf)));
+                Assert.Equal("Please choose either a GIF, JPG or PNG image.", Site.Read(admin.Upload("/UserAction/FileUpload", new { }, "File", "not.txt", "application/octet-stream", Pdf)));
                 Assert.False(File.Exists(Path.Combine(Site.WebRoot, "uploads", "not.txt")));
+                Assert.Equal("A file with this name already exists.", Site.Read(admin.Upload("/UserAction/FileUpload", new { }, "File", fileName, "image/png", Pdf)));
+                Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.WebRoot, "uploads", fileName)));
             }
         }
     }

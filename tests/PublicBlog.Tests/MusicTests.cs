@@ -56,7 +56,7 @@ namespace PublicBlog.Tests
                 var page = admin.Text("/Files/ListenMusic");
                 Assert.True(page.IndexOf(high) < page.IndexOf(low));
                 Assert.Contains("4.5", page);
-                Assert.Contains("\"duration\":\"0:3\"", page);
+                Assert.Contains("\"duration\":\"0:03\"", page);
                 var file = (string)Db.Scalar("select \"FilePath\" from dbo.\"Musics\" where \"ID\" = @p0", highId);
                 Assert.Contains("/Musics/" + file, page);
                 Assert.Equal(HttpStatusCode.OK, admin.Get("/Musics/" + file).StatusCode);

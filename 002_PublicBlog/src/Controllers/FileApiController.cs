@@ -9,6 +9,7 @@ using System.Web.Http;
 using System.Web.Mvc;
 using Newtonsoft.Json;
 using PublicBlog.Helpers.JavascriptHelper;
+using PublicBlog.Helpers.StateManagement;
 using PublicBlog.Models;
 
 namespace PublicBlog.Controllers
@@ -22,7 +23,7 @@ namespace PublicBlog.Controllers
             List<ImageModel> images = new List<ImageModel>();
             using (PublicDBContext dbc = new PublicDBContext()) 
             {
-                var files = dbc.Files.Where(p => p.Path.EndsWith(".jpg") || p.Path.EndsWith(".png") || (p.Path.EndsWith(".mp4") && p.Thumbnail != null)).ToList();
+                var files = dbc.Files.Where(p => !p.IsDeleted && (p.Path.EndsWith(".jpg") || p.Path.EndsWith(".png") || (p.Path.EndsWith(".mp4") && p.Thumbnail != null))).ToList();
                 foreach (var file in files)
                 {
                     if (file.Path.EndsWith(".mp4")) {
@@ -59,6 +60,8 @@ namespace PublicBlog.Controllers
         [System.Web.Mvc.HttpPost]
         public HttpResponseMessage PostFile(string CKEditor, string type, string postGuid)
         {
+            if (StateManager.UserProfile == null)
+                return Request.CreateResponse(HttpStatusCode.Unauthorized);
             if (HttpContext.Current.Request.Files.AllKeys.Any())
             {
                 // Get the uploaded image from the Files collection
@@ -66,8 +69,11 @@ namespace PublicBlog.Controllers
 
                 if (httpPostedFile != null)
                 {
-                    // Some browsers send the full client path; keep only the file name
-                    var fileName = System.IO.Path.GetFileName(httpPostedFile.FileName);
+                    // Only images, each saved under a new name so that none replaces another
+                    var extension = System.IO.Path.GetExtension(httpPostedFile.FileName).ToLowerInvariant();
+                    if (!new[] { ".gif", ".jpg", ".jpeg", ".png" }.Contains(extension))
+                        return Request.CreateResponse(HttpStatusCode.BadRequest);
+                    var fileName = Guid.NewGuid().ToString("N") + extension;
 
                     // Get the complete file path
                     var fileSavePath = System.IO.Path.Combine(HttpContext.Current.Server.MapPath("~/Uploads"), fileName);

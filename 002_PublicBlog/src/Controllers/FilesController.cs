@@ -57,10 +57,12 @@ namespace PublicBlog.Controllers
 		    
 		    string filePath = Path.Combine(folderPath, downloadingFileName);
 		    var fi = new FileInfo(filePath);
-		    filesObj.DownloadCount = filesObj.DownloadCount + 1;
-		    context.SaveChanges();
 		    if(fi.Exists)
+		    {
+			filesObj.DownloadCount = filesObj.DownloadCount + 1;
+			context.SaveChanges();
 			return File(filePath, Filehelpers.GetMimeType(fi.Extension, false), filesObj.Name.ToSeoUrl() + fi.Extension);
+		    }
 		}
 	    }
 	    return View("Download");
@@ -85,6 +87,7 @@ namespace PublicBlog.Controllers
 	{
 	    var context = new PublicDBContext();
 	    var music = context.Musics.Where(p => !p.IsDeleted).OrderByDescending(p => p.Rating).ToList();
+	    context.Dispose();
 	    List<PlayerListObject> list = new List<PlayerListObject>();
 	    foreach (var item in music)
 	    {
@@ -93,7 +96,7 @@ namespace PublicBlog.Controllers
 		    artist = item.Artist,
 		    buy = "javascript:void(0)",
 		    cover = "yok.jpg",
-		    duration = (string.Format("{0}:{1}", item.Duration.Minutes, item.Duration.Seconds)),
+		    duration = (string.Format("{0}:{1:00}", item.Duration.Minutes, item.Duration.Seconds)),
 		    mp3 = "/Musics/" + item.FilePath,
 		    oga = "/Musics/" + item.FilePath,
 		    price = string.Format("<span id=\"RemoveSongButton\" songID=\"{0}\">Sil</span>", item.ID),
@@ -127,14 +130,14 @@ namespace PublicBlog.Controllers
 			var extensionStr = extension.LastOrDefault();
 			if (extension.Length < 2 || !acceptableTypes.Any(type => string.Equals((type ?? string.Empty).TrimStart('.'), extensionStr, StringComparison.OrdinalIgnoreCase)))
 			    return new JsonResult() { Data = new { IsSuccess = false, Message = "Yalnızca şu uzantılı dosyaları seçebilirsiniz. (" + string.Join(" - ", acceptableTypes) + ")" } };
-			string uploadLoc = Crypto.Hash(model.FileName + DateTime.Now.ToShortDateString(), "md5") + "." + extensionStr;
+			string uploadLoc = Crypto.Hash(model.FileName + Guid.NewGuid(), "md5") + "." + extensionStr;
 			uploadLoc = uploadLoc.ToLower();
 			var local = Path.Combine(System.Web.HttpContext.Current.Server.MapPath("~/Uploads"), uploadLoc);
 			model.File.SaveAs(local);
 			using (var context = new PublicDBContext())
 			{
 			    var file = new PublicBlog.Models.Files() { IsDeleted = false, CreateUser = StateManager.UserProfile.ID, CreateDate = DateTime.Now, Name = model.FileName, Path = uploadLoc, DownloadCount = 0 };
-			    if (extensionStr == "mp4")
+			    if (string.Equals(extensionStr, "mp4", StringComparison.OrdinalIgnoreCase))
 			    {
 				using (var engine = new Engine())
 				{
@@ -201,7 +204,7 @@ namespace PublicBlog.Controllers
 			 * The second argument is the path to save the audio file.
 			 */
                         var name = RemoveIllegalPathCharacters(video.Title);
-                        var fileName = Crypto.Hash(name + DateTime.Now.ToShortDateString(), "md5").ToLower();
+                        var fileName = Crypto.Hash(name + Guid.NewGuid(), "md5").ToLower();
                         var fullFileName = fileName + video.AudioExtension;
 			var savePath = Path.Combine(Request.RequestContext.HttpContext.Server.MapPath("~/Musics"), fullFileName);
 			var audioDownloader = new AudioDownloader(video, savePath);
@@ -234,6 +237,7 @@ namespace PublicBlog.Controllers
 	    }
 	    catch
 	    {
+		ModelState.AddModelError(string.Empty, "Müzik alınamadı. Lütfen bağlantıyı kontrol ediniz.");
 	    }
 	    return View();
 	}

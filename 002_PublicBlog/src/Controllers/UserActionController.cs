@@ -34,7 +34,7 @@ namespace PublicBlog.Controllers
                     ModelState.AddModelError("ImageUpload", "This field is required");
                     return "This field is required";
                 }
-                else if (!validImageTypes.Contains(model.File.ContentType))
+                else if (!validImageTypes.Contains(model.File.ContentType) || !new[] { ".gif", ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(model.File.FileName).ToLowerInvariant()))
                 {
                     ModelState.AddModelError("ImageUpload", "Please choose either a GIF, JPG or PNG image.");
                     return "Please choose either a GIF, JPG or PNG image.";
@@ -46,6 +46,8 @@ namespace PublicBlog.Controllers
                     {
                      string path1 = "~/uploads";
                     string path = System.IO.Path.Combine(System.Web.HttpContext.Current.Server.MapPath(path1), Path.GetFileName(model.File.FileName));
+                    if (System.IO.File.Exists(path))
+                        return "A file with this name already exists.";
                     model.File.SaveAs(path);
                     }
 
