@@ -90,6 +90,10 @@ namespace PublicBlog.Controllers
         public ActionResult DeleteConfirmed(int id)
         {
             Tags categorymodel = db.Tags.Find(id);
+            if (categorymodel == null)
+            {
+                return HttpNotFound();
+            }
             db.Tags.Remove(categorymodel);
             db.SaveChanges();
             return RedirectToAction("CategoryIndex");

@@ -57,6 +57,7 @@ namespace PublicBlog.Controllers
             PublicDBContext cn = new PublicDBContext();
             // All posts are read into memory, newest ID first, before one page is taken.
             var allPosts = cn.Posts.OrderByDescending(p => p.ID).ToArray();
+            cn.Dispose();
             var displayPosts = allPosts.ToPagedList(pageNumber, DefaultPageSize);
             
             return View(displayPosts);

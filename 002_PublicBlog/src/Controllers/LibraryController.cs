@@ -15,6 +15,7 @@ namespace PublicBlog.Controllers
             PublicDBContext cn = new PublicDBContext();
             // Soft-deleted files are left out of the listing.
             var allLibrary = cn.Files.Where(p => p.IsDeleted == false).ToList();
+            cn.Dispose();
             return View(allLibrary);
         }
 

@@ -22,6 +22,7 @@ namespace PublicBlog.Controllers
 
             PublicDBContext context = new PublicDBContext();
             Posts model = context.Posts.FirstOrDefault(p => p.SefURL == id);
+            context.Dispose();
 
             if (model != null)
             {
@@ -132,6 +133,7 @@ namespace PublicBlog.Controllers
         {
             PublicDBContext context = new PublicDBContext();
             var post = context.Posts.FirstOrDefault(p => p.PostGuid == id);
+            context.Dispose();
             if (post != null)
             {
                 ViewBag.Title = post.Title;

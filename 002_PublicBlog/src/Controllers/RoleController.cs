@@ -63,6 +63,7 @@ namespace PublicBlog.Controllers
         {
             var db = new PublicDBContext();
             var list = db.Role.Where(p => p.IsDeleted == false).ToList();
+            db.Dispose();
             return View(list);
         }
 

@@ -7,8 +7,9 @@ namespace PublicBlog.Migrations
     {
         public override void Up()
         {
-            // Non-nullable time, so null durations or strings that cannot convert to a time make
-            // this change fail.
+            // Non-nullable time: rows that AddFilesThumbnailAndDuration left without a duration get
+            // zero first; strings that cannot convert to a time still make this change fail.
+            Sql("UPDATE dbo.Files SET Duration = '00:00:00' WHERE Duration IS NULL");
             AlterColumn("dbo.Files", "Duration", c => c.Time(nullable: false));
         }
         
