@@ -99,6 +99,8 @@ namespace PublicBlog.Tests
                 Assert.Contains("\"thumb\":\"/Uploads/" + mp4.Item2 + "_thumbnail.jpg\"", imageList);
                 var videos = admin.Text("/api/FileApi/GetVideoList");
                 Assert.Contains("\"video\":\"/Uploads/" + mp4.Item2 + "\"", videos);
+                // a segment of digits is an id for DefaultApi, not an action's name
+                Assert.Equal(HttpStatusCode.NoContent, admin.Post("/api/FileHandler/5", new { }).StatusCode);
 
                 // an image only, from a signed-in user, under a new name of the site's
                 const string editor = "/api/FileApi/PostFile?CKEditor=icerik&type=7&postGuid=x";
