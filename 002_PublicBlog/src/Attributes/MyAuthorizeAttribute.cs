@@ -15,8 +15,8 @@ namespace PublicBlog.Attributes
             else
             {
                 string[] userRoleAndDepartments = Roles.Split(',');
-                bool isAuthString = userRoleAndDepartments.Any(filterContext.HttpContext.User.IsInRole);
-                if (!isAuthString)
+                bool isInRole = userRoleAndDepartments.Any(filterContext.HttpContext.User.IsInRole);
+                if (!isInRole)
                 {
                     if (filterContext.RequestContext.HttpContext.Request.IsAjaxRequest())                    
                         filterContext.Result = new JsonResult

@@ -62,7 +62,7 @@ namespace PublicBlog.Controllers
                     }
                     else
                     {
-                        var u = new UserProfile()
+                        var userProfile = new UserProfile()
                         {
                             Email = Model.Email,
                             IsDeleted = false,
@@ -72,10 +72,10 @@ namespace PublicBlog.Controllers
                             CreateDate = DateTime.Now,
                             IsEmailApproved = false
                         };
-                        dbContext.UserProfile.Add(u);
+                        dbContext.UserProfile.Add(userProfile);
                         dbContext.SaveChanges();
 
-                        Helpers.StateManagement.StateManager.UserProfile = u;
+                        Helpers.StateManagement.StateManager.UserProfile = userProfile;
 
                         if (!PublicBlog.Helpers.StateManagement.StateManager.UserProfile.IsEmailApproved)
                             UserMailer.Welcome(PublicBlog.Helpers.StateManagement.StateManager.UserProfile.Email,"E-Posta Onayı", "").Send();
@@ -113,12 +113,12 @@ namespace PublicBlog.Controllers
                 var dbContext = new PublicDBContext();
 
                 var sha1Password = Crypto.SHA1(Model.Password);
-                var isUser = dbContext.UserProfile.Include("UserRole.Role").FirstOrDefault(p => p.UserName == Model.UserName && p.IsDeleted == false);
+                var userProfile = dbContext.UserProfile.Include("UserRole.Role").FirstOrDefault(p => p.UserName == Model.UserName && p.IsDeleted == false);
                 dbContext.Dispose();
                 // Salted hashes; a profile stored before them still holds its SHA1 hash
-                if (isUser != null && (Crypto.VerifyHashedPassword(isUser.Password, Model.Password) || isUser.Password == sha1Password))
+                if (userProfile != null && (Crypto.VerifyHashedPassword(userProfile.Password, Model.Password) || userProfile.Password == sha1Password))
                 {
-                    Helpers.StateManagement.StateManager.UserProfile = isUser;
+                    Helpers.StateManagement.StateManager.UserProfile = userProfile;
                     if (returnUrl != null)
                     {
                         var url = VirtualPathUtility.ToAbsolute("~/" + returnUrl.TrimStart('/', '\\'));

@@ -30,11 +30,11 @@ namespace PublicBlog.Controllers
                 product.Name = "Product " + (i + 1);
                 // i % 4 yields 0 to 3, and 3 folds back to 0, so i = 3 and i = 7 both map to
                 // "Shoes".
-                int randomIndex = i % 4;
-                if (randomIndex > 2) {
-                    randomIndex -= 3;
+                int categoryIndex = i % 4;
+                if (categoryIndex > 2) {
+                    categoryIndex -= 3;
                 }
-                product.Category = allCategories[randomIndex];
+                product.Category = allCategories[categoryIndex];
                 allProducts.Add(product);
             }
         }

@@ -72,13 +72,13 @@ namespace PublicBlog.Controllers
                 {
                     using (PublicDBContext db = new PublicDBContext())
                     {
-                        var mplayList = db.MusicPlayLists.FirstOrDefault(p => p.ID == listID);
-                        if (mplayList != null)
+                        var playList = db.MusicPlayLists.FirstOrDefault(p => p.ID == listID);
+                        if (playList != null)
                         {
                             // Soft delete: the row stays but drops out of the Index listing.
-                            mplayList.IsDeleted = true;
+                            playList.IsDeleted = true;
                             db.SaveChanges();
-                            var messageText = string.Format("{0} isimli playlist silinmiştir.",mplayList.ListName);
+                            var messageText = string.Format("{0} isimli playlist silinmiştir.",playList.ListName);
                             return Json(new { ResultMessage = messageText, ResultError = string.Empty });
                         }
                     }

@@ -153,12 +153,12 @@ namespace PublicBlog.Controllers
 
                     foreach (var item in cumleler)
                     {
-                        var word = item.Split(' ').Count();
+                        var wordCount = item.Split(' ').Count();
 
                         var textdetail = new TextDetailModel()
                         {
                             Cumle = item,
-                            WordCount = word,
+                            WordCount = wordCount,
                             TextID = txt.ID
                         };
 

@@ -12,13 +12,13 @@ namespace PublicBlog.Data
         {
             base.Seed(context);
 
-            var Role = new Role()
+            var role = new Role()
             {
                 IsDeleted = false,
                 CreateDate = DateTime.Now,
                 RoleName = "Admin"
             };
-            context.Role.Add(Role);
+            context.Role.Add(role);
 
             var userProfile = new UserProfile()
             {
@@ -37,7 +37,7 @@ namespace PublicBlog.Data
                 CreateDate = DateTime.Now,
                 IsDeleted = false,
                 UserID = userProfile.ID,
-                RoleID = Role.ID
+                RoleID = role.ID
             });
             
             context.SaveChanges();

@@ -19,9 +19,9 @@ namespace PublicBlog.Filters
 
         public override void OnException(ExceptionContext filterContext)
         {
-            var httpContext = new HttpException(null, filterContext.Exception);
+            var httpException = new HttpException(null, filterContext.Exception);
 
-            var errorCode = httpContext.GetHttpCode();
+            var errorCode = httpException.GetHttpCode();
 
             if (errorCode != 500)
                 return;
