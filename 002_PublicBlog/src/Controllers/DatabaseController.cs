@@ -14,7 +14,7 @@ namespace PublicBlog.Controllers
             try
             {
                 return Json(!dbc.Posts.Any(m => m.Title == Title), JsonRequestBehavior.AllowGet);
-            }catch(Exception e)
+            }catch(Exception)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }
@@ -32,7 +32,7 @@ namespace PublicBlog.Controllers
             {
 
                 return Json(!dbc.Files.Any(m => m.Name == FileName), JsonRequestBehavior.AllowGet);
-            }catch(Exception e)
+            }catch(Exception)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }
@@ -48,7 +48,7 @@ namespace PublicBlog.Controllers
             try
             {
                 return Json(!dbc.UserProfile.Any(m => m.UserName == UserName), JsonRequestBehavior.AllowGet);
-            }catch (Exception e)
+            }catch (Exception)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }finally
@@ -64,7 +64,7 @@ namespace PublicBlog.Controllers
             try
             {
                 return Json(!dbc.UserProfile.Any(m => m.Phone == Phone), JsonRequestBehavior.AllowGet);
-            }catch(Exception e)
+            }catch(Exception)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }finally
@@ -79,7 +79,7 @@ namespace PublicBlog.Controllers
             try
             {
                 return Json(!dbc.UserProfile.Any(m => m.Email == Email), JsonRequestBehavior.AllowGet);
-            }catch(Exception e)
+            }catch(Exception)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }finally

@@ -105,7 +105,7 @@ namespace PublicBlog.Controllers
 		    Id = item.ID.ToString()
 		});
 	    }
-	    ViewBag.MusicList = list.ToJSON().ToString();
+	    ViewBag.MusicList = list.ToJSON();
 	    return View(music);
 	}
 
@@ -141,14 +141,14 @@ namespace PublicBlog.Controllers
 			    {
 				using (var engine = new Engine())
 				{
-				    var thumNail = uploadLoc + "_thumbnail.jpg";
-				    var outputFile = new MediaFile { Filename = Path.Combine(System.Web.HttpContext.Current.Server.MapPath("~/Uploads"), thumNail) };
+				    var thumbnail = uploadLoc + "_thumbnail.jpg";
+				    var outputFile = new MediaFile { Filename = Path.Combine(System.Web.HttpContext.Current.Server.MapPath("~/Uploads"), thumbnail) };
 				    var inputFile = new MediaFile { Filename = local };
 				    engine.GetMetadata(inputFile);
 				    var options = new ConversionOptions { Seek = TimeSpan.FromSeconds(inputFile.Metadata.Duration.TotalSeconds / 2) };
 				    engine.GetThumbnail(inputFile, outputFile, options);
 				    file.Duration = inputFile.Metadata.Duration;
-				    file.Thumbnail = thumNail;
+				    file.Thumbnail = thumbnail;
 				}
 			    }
 			    context.Files.Add(file);
@@ -224,7 +224,7 @@ namespace PublicBlog.Controllers
 			    ListenCount = 0,
 			    IsDeleted = false,
 			    FilePath = fullFileName,
-			    Size = Math.Round(((double.Parse(fileInfo.Length.ToString()) / 1024)), 2), // KB
+			    Size = Math.Round(fileInfo.Length / 1024.0, 2), // KB
 			    Duration = videoLength,
 			    Title = name,
 			    Artist = "Bilinmiyor",

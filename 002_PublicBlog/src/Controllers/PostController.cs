@@ -118,7 +118,7 @@ namespace PublicBlog.Controllers
 	            }
 	            return View(model);
         	}
-        	catch(Exception ex)
+        	catch(Exception)
         	{
             	ViewBag.IsSuccess = false;
 				ViewBag.ResultMessage = "Gönderi kaydedilemedi. Lütfen daha sonra tekrar deneyiniz.";
@@ -174,7 +174,7 @@ namespace PublicBlog.Controllers
 	            }
 	            return View(model);
         	}
-        	catch (Exception ex)
+        	catch (Exception)
         	{
 	            ViewBag.IsSuccess = false;
 				ViewBag.ResultMessage = "Mesajınız alınamadı. Lütfen daha sonra tekrar deneyiniz.";

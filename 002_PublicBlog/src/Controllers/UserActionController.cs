@@ -44,8 +44,7 @@ namespace PublicBlog.Controllers
 
                     if (model.File != null && model.File.ContentLength > 0)
                     {
-                     string path1 = "~/uploads";
-                    string path = System.IO.Path.Combine(System.Web.HttpContext.Current.Server.MapPath(path1), Path.GetFileName(model.File.FileName));
+                    string path = System.IO.Path.Combine(System.Web.HttpContext.Current.Server.MapPath("~/uploads"), Path.GetFileName(model.File.FileName));
                     if (System.IO.File.Exists(path))
                         return "A file with this name already exists.";
                     model.File.SaveAs(path);
