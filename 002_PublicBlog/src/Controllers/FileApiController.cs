@@ -17,7 +17,7 @@ namespace PublicBlog.Controllers
     public class FileApiController : ApiController
     {
 
-        [System.Web.Mvc.ActionName("GetImageList")]
+        [System.Web.Http.ActionName("GetImageList")]
         public HttpResponseMessage GetImageList()
         {
             List<ImageModel> images = new List<ImageModel>();
@@ -39,25 +39,25 @@ namespace PublicBlog.Controllers
             resp.Content = new StringContent(JavaScriptHelper.ToJSON(images), Encoding.UTF8, "application/json");
             return resp;
         }
-        [System.Web.Mvc.ActionName("GetVideoList")]
+        [System.Web.Http.ActionName("GetVideoList")]
         public HttpResponseMessage GetVideoList()
         {
-            List<VideoModel> images = new List<VideoModel>();
+            List<VideoModel> videos = new List<VideoModel>();
             List<Files> files;
             using (PublicDBContext dbc = new PublicDBContext())
             {
                 files = dbc.Files.Where(p => p.Path.EndsWith(".mp4") && !p.IsDeleted).ToList();
                 foreach (var file in files)
                 {
-                    images.Add(new VideoModel() { folder = "Uploads", video = VirtualPathUtility.ToAbsolute("/Uploads/" +file.Path), image = VirtualPathUtility.ToAbsolute("/Uploads/42348A11772C84DE315A46671C5D56BE.png") , thumb = VirtualPathUtility.ToAbsolute("/Uploads/" + file.Thumbnail) });
+                    videos.Add(new VideoModel() { folder = "Uploads", video = VirtualPathUtility.ToAbsolute("/Uploads/" +file.Path), image = VirtualPathUtility.ToAbsolute("/Uploads/42348A11772C84DE315A46671C5D56BE.png") , thumb = VirtualPathUtility.ToAbsolute("/Uploads/" + file.Thumbnail) });
                 }
             }
             var resp = Request.CreateResponse(HttpStatusCode.OK);
-            resp.Content = new StringContent(JavaScriptHelper.ToJSON(images), Encoding.UTF8, "application/json");
+            resp.Content = new StringContent(JavaScriptHelper.ToJSON(videos), Encoding.UTF8, "application/json");
             return resp;
         }
 
-        [System.Web.Mvc.HttpPost]
+        [System.Web.Http.HttpPost]
         public HttpResponseMessage PostFile(string CKEditor, string type, string postGuid)
         {
             if (StateManager.UserProfile == null)
@@ -94,11 +94,9 @@ namespace PublicBlog.Controllers
             if (serverUrl.IndexOf("://") > -1)
                 return serverUrl;
 
-            string newUrl = serverUrl;
             Uri originalUri = System.Web.HttpContext.Current.Request.Url;
-            newUrl = (forceHttps ? "https" : originalUri.Scheme) +
-                "://" + originalUri.Authority + newUrl;
-            return newUrl;
+            return (forceHttps ? "https" : originalUri.Scheme) +
+                "://" + originalUri.Authority + serverUrl;
         }
     }
 }
