@@ -2,9 +2,6 @@ namespace Veldavel.Data.Models
 {
     public class HomeIndexViewModel
     {
-        /// <summary>
-        /// Despite its name, this property holds a UserType value.
-        /// </summary>
-        public UserType BankBalanceState { get; set; }
+        public UserType UserType { get; set; }
     }
 }

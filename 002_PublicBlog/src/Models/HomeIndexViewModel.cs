@@ -7,9 +7,6 @@ namespace PublicBlog.Models
     /// </summary>
     public class HomeIndexViewModel
     {
-        /// <summary>
-        /// Holds a UserType value despite the property name.
-        /// </summary>
-        public UserType BankBalanceState { get; set; }
+        public UserType UserType { get; set; }
     }
 }

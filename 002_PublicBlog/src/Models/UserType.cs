@@ -1,7 +1,7 @@
 namespace PublicBlog.Models
 {
     /// <summary>
-    /// The type of HomeIndexViewModel.BankBalanceState; nothing reads its values, so it has none.
+    /// The type of HomeIndexViewModel.UserType; nothing reads its values, so it has none.
     /// </summary>
     public enum UserType
     {
