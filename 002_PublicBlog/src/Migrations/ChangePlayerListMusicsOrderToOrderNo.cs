@@ -2,7 +2,7 @@ namespace PublicBlog.Migrations
 {
     using System.Data.Entity.Migrations;
     
-    public partial class _281120152125 : DbMigration
+    public partial class ChangePlayerListMusicsOrderToOrderNo : DbMigration
     {
         /// <summary>
         /// The MusicID key is dropped and re-added without cascade, so from here on deleting music

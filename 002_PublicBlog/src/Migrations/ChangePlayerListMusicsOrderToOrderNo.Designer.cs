@@ -4,13 +4,13 @@ namespace PublicBlog.Migrations
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Resources;
     
-    public sealed partial class _281120152118 : IMigrationMetadata
+    public sealed partial class ChangePlayerListMusicsOrderToOrderNo : IMigrationMetadata
     {
-        private readonly ResourceManager Resources = new ResourceManager(typeof(_281120152118));
+        private readonly ResourceManager Resources = new ResourceManager(typeof(ChangePlayerListMusicsOrderToOrderNo));
         
         string IMigrationMetadata.Id
         {
-            get { return "201511281918423_281120152118"; }
+            get { return "201511281925418_281120152125"; }
         }
         
         string IMigrationMetadata.Source

@@ -4,13 +4,13 @@ namespace PublicBlog.Migrations
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Resources;
     
-    public sealed partial class _281120152125 : IMigrationMetadata
+    public sealed partial class AddMusicPlayLists : IMigrationMetadata
     {
-        private readonly ResourceManager Resources = new ResourceManager(typeof(_281120152125));
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddMusicPlayLists));
         
         string IMigrationMetadata.Id
         {
-            get { return "201511281925418_281120152125"; }
+            get { return "201511281918423_281120152118"; }
         }
         
         string IMigrationMetadata.Source

@@ -3,7 +3,7 @@ namespace PublicBlog.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    public partial class _281120152118 : DbMigration
+    public partial class AddMusicPlayLists : DbMigration
     {
         public override void Up()
         {
