@@ -4,7 +4,7 @@ set -u
 ROOT=$(cd "$(dirname "$0")" && pwd)
 . "$ROOT/site.env"
 RUN=$ROOT/.run
-WEB=$ROOT/002_PublicBlog/src
+WEB=$ROOT/PublicBlog
 PGBIN=$(dirname "$(readlink -f "$(command -v initdb || ls /usr/lib/postgresql/*/bin/initdb | tail -n 1)")")
 SITE=http://127.0.0.1:$SITE_PORT
 

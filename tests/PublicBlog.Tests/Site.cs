@@ -23,7 +23,7 @@ namespace PublicBlog.Tests
     public class Site : IDisposable
     {
         public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080";
-        public static readonly string WebRoot = Environment.GetEnvironmentVariable("WEB_ROOT") ?? Path.GetFullPath("../../../../002_PublicBlog/src");
+        public static readonly string WebRoot = Environment.GetEnvironmentVariable("WEB_ROOT") ?? Path.GetFullPath("../../../../PublicBlog");
         public const string AdminPassword = "<admin-password>";
         private static bool adminConfirmed;
         private readonly HttpClient http;
