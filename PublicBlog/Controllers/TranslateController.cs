@@ -28,23 +28,23 @@ namespace PublicBlog.Controllers
             using (var db = new PublicDBContext())
             {
 
-                var Id = Convert.ToInt32(id);
-                var currentText = db.TranslateTextDetail.FirstOrDefault(p => p.ID == Id);
+                var detailId = Convert.ToInt32(id);
+                var currentText = db.TranslateTextDetail.FirstOrDefault(p => p.ID == detailId);
                 if (currentText != null)
                 {
                     List<Translateword> list = new List<Translateword>();
-                    var cumleler = currentText.Cumle.Split(' ');
+                    var kelimeler = currentText.Cumle.Split(' ');
 
-                    for (int i = 0; i < cumleler.Length; i++)
+                    for (int i = 0; i < kelimeler.Length; i++)
                     {
-                        var rw = cumleler[i];
+                        var kelime = kelimeler[i];
                         Translateword word = new Translateword();
                         word.Tr = "Google Bilmiyor.";
-                        word.En = rw;
-                        var datas = GoogleTranslator.GetTranslate(rw, "tr", "en");
-                        if (!datas.Contains("html"))
+                        word.En = kelime;
+                        var wordTranslation = GoogleTranslator.GetTranslate(kelime, "tr", "en");
+                        if (!wordTranslation.Contains("html"))
                         {
-                            word.Tr = datas;
+                            word.Tr = wordTranslation;
                         }
                         
                         list.Add(word);
@@ -58,10 +58,10 @@ namespace PublicBlog.Controllers
                     ID = currentText.ID,
                     StringList = list,
                         TurkceKarsiligi = "Google çeviri yapamadı."};
-                        var data = GoogleTranslator.GetTranslate(model.Cumle, "tr", "en");
-                        if (!data.Contains("html"))
+                        var translation = GoogleTranslator.GetTranslate(model.Cumle, "tr", "en");
+                        if (!translation.Contains("html"))
                         {
-                            model.TurkceKarsiligi = data;
+                            model.TurkceKarsiligi = translation;
                         }
                         
                     
@@ -111,8 +111,8 @@ namespace PublicBlog.Controllers
             List<TextDetailModel> list = new List<TextDetailModel>();
             using (var db = new PublicDBContext())
             {
-                var Id = Convert.ToInt32(id);
-                list = db.TranslateTextDetail.Where(p => p.TextID == Id).ToList();
+                var textId = Convert.ToInt32(id);
+                list = db.TranslateTextDetail.Where(p => p.TextID == textId).ToList();
             }
 
             return View(list);
