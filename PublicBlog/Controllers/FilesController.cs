@@ -124,20 +124,20 @@ namespace PublicBlog.Controllers
 
 		if (model.File != null && model.File.ContentLength > 0)
 		{
-		    var extension = model.File.FileName.Split('.');
-		    if (extension.Any())
+		    var nameParts = model.File.FileName.Split('.');
+		    if (nameParts.Any())
 		    {
-			var extensionStr = extension.LastOrDefault();
-			if (extension.Length < 2 || !acceptableTypes.Any(type => string.Equals((type ?? string.Empty).TrimStart('.'), extensionStr, StringComparison.OrdinalIgnoreCase)))
+			var extension = nameParts.LastOrDefault();
+			if (nameParts.Length < 2 || !acceptableTypes.Any(type => string.Equals((type ?? string.Empty).TrimStart('.'), extension, StringComparison.OrdinalIgnoreCase)))
 			    return new JsonResult() { Data = new { IsSuccess = false, Message = "Yalnızca şu uzantılı dosyaları seçebilirsiniz. (" + string.Join(" - ", acceptableTypes) + ")" } };
-			string uploadLoc = Crypto.Hash(model.FileName + Guid.NewGuid(), "md5") + "." + extensionStr;
+			string uploadLoc = Crypto.Hash(model.FileName + Guid.NewGuid(), "md5") + "." + extension;
 			uploadLoc = uploadLoc.ToLower();
 			var local = Path.Combine(System.Web.HttpContext.Current.Server.MapPath("~/Uploads"), uploadLoc);
 			model.File.SaveAs(local);
 			using (var context = new PublicDBContext())
 			{
 			    var file = new PublicBlog.Models.Files() { IsDeleted = false, CreateUser = StateManager.UserProfile.ID, CreateDate = DateTime.Now, Name = model.FileName, Path = uploadLoc, DownloadCount = 0 };
-			    if (string.Equals(extensionStr, "mp4", StringComparison.OrdinalIgnoreCase))
+			    if (string.Equals(extension, "mp4", StringComparison.OrdinalIgnoreCase))
 			    {
 				using (var engine = new Engine())
 				{
