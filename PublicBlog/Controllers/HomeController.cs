@@ -31,8 +31,8 @@ namespace PublicBlog.Controllers
                 // i % 4 yields 0 to 3, and 3 folds back to 0, so i = 3 and i = 7 both map to
                 // "Shoes".
                 int categoryIndex = i % 4;
-                if (categoryIndex > 2) {
-                    categoryIndex -= 3;
+                if (categoryIndex >= allCategories.Length) {
+                    categoryIndex -= allCategories.Length;
                 }
                 product.Category = allCategories[categoryIndex];
                 allProducts.Add(product);
